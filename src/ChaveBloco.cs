@@ -1,0 +1,95 @@
+using System;
+
+/// <summary>
+/// One-shot switch: it acts only while On, then passes On to the switch in oposto, which must carry
+/// a ChaveBloco.
+/// </summary>
+public class ChaveBloco : UnityEngine.MonoBehaviour {
+
+	public enum chave {Off,On};
+	public chave status;
+
+	public UnityEngine.GameObject oposto;
+	public UnityEngine.Transform[] objeto;
+	public UnityEngine.Vector3[] posicao;
+	public bool x,y,z;
+	UnityEngine.Vector3[] destino;
+
+	UnityEngine.AudioClip som;
+
+	void Start() {
+
+		destino = new UnityEngine.Vector3[objeto.Length];
+
+		// Flagged axes take posicao and the rest keep each piece's starting local position. With
+		// any flag set, posicao needs an entry for every objeto.
+		for (var i = 0; i < objeto.Length; i++) {
+			
+
+			if (x) destino[i].x = posicao[i].x; else destino[i].x = objeto[i].localPosition.x;
+			if (y) destino[i].y = posicao[i].y; else destino[i].y = objeto[i].localPosition.y;
+			if (z) destino[i].z = posicao[i].z; else destino[i].z = objeto[i].localPosition.z;
+
+		}
+
+		som = UnityEngine.Resources.Load("Sounds/Chave") as UnityEngine.AudioClip;
+
+	}
+	
+	void OnTriggerEnter(UnityEngine.Collider other) {
+		// Darkens for any collider, before the Player tag check.
+		gameObject.renderer.material.SetColor ("_Color", new UnityEngine.Color (0, 0, 0, 1));
+
+		if (other.gameObject.tag == "Player") {
+
+			UnityEngine.Debug.Log(status);
+			if (status == chave.On) {
+				UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(som, 2);
+			}
+
+			if (status == chave.On) 
+			{
+				for (var i = 0; i < objeto.Length; i++) {
+					
+					UnityEngine.Debug.Log ("-->" + new UnityEngine.Vector3(destino[i].x,destino[i].y,destino[i].z));
+					iTween.MoveTo(objeto[i].gameObject, iTween.Hash("position", new UnityEngine.Vector3(destino[i].x,destino[i].y,destino[i].z), "time", 0.25f, "delay", 0,"easetype", iTween.EaseType.spring ,"oncompletetarget", "atualiza_links"));
+				}
+				
+				status = chave.Off;
+				((oposto.GetComponent(typeof(ChaveBloco))) as ChaveBloco).status = chave.On;
+				
+				oposto.renderer.material.SetColor ("_Color", new UnityEngine.Color (1, 1, 1, 1));
+				// Runs while the pieces are still sliding, so OnTriggerExit recalculates again
+				// once the player leaves.
+				atualiza_links();
+
+			} 
+
+		}
+	}
+
+	void OnTriggerExit(UnityEngine.Collider other) {
+		
+	
+		if (other.gameObject.tag == "Player") {
+			Conector[] pontos = (UnityEngine.Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
+			foreach(Conector  ponto in pontos)
+			{
+				ponto.calcula_links();
+			}
+    	}
+	}
+
+	void atualiza_links() {
+		Conector[] pontos = (UnityEngine.Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
+		foreach(Conector  ponto in pontos)
+		{
+			ponto.calcula_links();
+		}
+		UnityEngine.Debug.Log ("atualiza");
+	}
+
+	void Update() {
+		
+	}
+}

@@ -1,0 +1,413 @@
+using System;
+
+/// <summary>
+/// A movement node. Directions with the _auto flag find their link by raycast. The others keep the
+/// inspector value and are only checked for blocking. The _ativo flags say whether a link may be
+/// used.
+/// </summary>
+public class Conector : UnityEngine.MonoBehaviour {
+
+
+	public UnityEngine.GameObject up;
+	public UnityEngine.GameObject right;
+	public UnityEngine.GameObject left;
+	public UnityEngine.GameObject down;
+
+	public bool up_auto = true;
+	bool up_ativo = true;
+	public bool right_auto = true;
+	bool right_ativo = true;
+	public bool left_auto = true;
+	bool left_ativo = true;
+	public bool down_auto = true;
+	bool down_ativo = true;
+
+	/// <summary>
+	/// True only after the player arrives here as its Destino. Arrow keys act only on this node
+	/// then.
+	/// </summary>
+	bool ativo;
+
+
+	UnityEngine.AudioClip sound_move;
+
+	void Start() {
+		// Inspector values on auto directions are discarded, and the raycast decides.
+		if (up_auto) up = null;
+		if (down_auto) down = null;
+		if (left_auto) left = null;
+		if (right_auto) right = null;
+
+		calcula_links();
+
+		UnityEngine.MeshRenderer malha_renderer = (UnityEngine.MeshRenderer) GetComponent(typeof(UnityEngine.MeshRenderer));
+		// Requires a MeshRenderer, and the node is hidden at runtime.
+		malha_renderer.enabled = false;
+
+		sound_move = UnityEngine.Resources.Load("Sounds/Pheew3") as UnityEngine.AudioClip;
+		
+	}
+
+	void Update() {
+	
+		if (ativo && (UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(Jogo)) as Jogo).ativo) {
+
+		if (!gameObject.GetComponent(typeof(ConectorBezier))) 
+			{
+
+			bool x_more = false;
+			bool z_less = false;
+			bool x_less = false;
+			bool z_more = false;
+
+			// Keys map onto links rotated from their names: up uses left, right uses up, down uses
+			// right and left uses down.
+			if (UnityEngine.Input.GetKeyDown ("up"))
+				x_more = true;
+
+			if (UnityEngine.Input.GetKeyDown ("left"))
+					z_less = true;
+
+			if (UnityEngine.Input.GetKeyDown ("right"))
+					x_less = true;
+
+			if (UnityEngine.Input.GetKeyDown ("down"))
+					z_more = true;
+
+
+			// Any non-mouse key press recalculates every node twice. A node's link reads its
+			// neighbours' links, so the second pass sees the first pass's results whatever order
+			// the nodes come in.
+			if (UnityEngine.Input.anyKeyDown && !UnityEngine.Input.GetMouseButtonDown(0) && !UnityEngine.Input.GetMouseButtonDown(1) && !UnityEngine.Input.GetMouseButtonDown(2)) {
+					Conector[] pontos = (UnityEngine.Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
+					foreach(Conector ponto in pontos)
+					{
+						ponto.calcula_links();
+					}
+				foreach(Conector ponto in pontos)
+				{
+					ponto.calcula_links();
+				}
+				}			
+		
+			// Move time is distance over 30 units per second, so 6 units takes 0.2 s.
+			float velocidade = 30;
+
+		// Each direction is checked on its own, so several arrows in one frame start several moves
+		// and the last one sets Destino.
+		if (x_less && up != null && up_ativo) 
+				{
+
+					UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
+					float distancia = UnityEngine.Vector3.Distance(transform.position, up.transform.position);
+					float tempo = distancia/velocidade;
+
+					iTween.MoveTo(UnityEngine.GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", up.transform.position, "time", tempo, "delay", 0,"easetype", iTween.EaseType.linear));
+					// Input stays off until a trigger enters the node now stored as the player's
+					// Destino.
+					ativo = false;
+					((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = up;
+				}
+
+				if (z_more && right != null && right_ativo) 
+				{
+
+					UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
+					float distancia = UnityEngine.Vector3.Distance(transform.position, right.transform.position);
+					float tempo = distancia/velocidade;
+
+					iTween.MoveTo(UnityEngine.GameObject.FindGameObjectWithTag("Player"),iTween.Hash("position", right.transform.position, "time", tempo, "delay", 0,"easetype", iTween.EaseType.linear));
+					ativo = false;
+					((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = right;
+				}
+
+
+				if (z_less && down != null && down_ativo) 
+				{
+
+					UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
+					float distancia = UnityEngine.Vector3.Distance(transform.position, down.transform.position);
+					float tempo = distancia/velocidade;
+					
+					iTween.MoveTo(UnityEngine.GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", down.transform.position, "time", tempo, "delay", 0, "easetype", iTween.EaseType.linear));
+					ativo = false; 
+					((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = down;
+				}
+
+
+		if (x_more && left != null && left_ativo) 
+				{
+
+					UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
+					float distancia = UnityEngine.Vector3.Distance(transform.position, left.transform.position);
+					float tempo = distancia/velocidade;
+
+					iTween.MoveTo(UnityEngine.GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", left.transform.position, "time", tempo, "delay", 0, "easetype", iTween.EaseType.linear));
+					ativo = false;
+					((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = left;
+				}
+			}
+		}
+	}
+
+
+	void OnTriggerEnter(UnityEngine.Collider other) {
+	
+			// Any collider entering counts, as long as the player's Destino is this node.
+			if (((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino == gameObject) {
+				ativo = true;
+			}
+	
+	}
+	
+	void OnTriggerExit(UnityEngine.Collider other) {
+		
+		// Any collider leaving turns input off here.
+		ativo = false;
+	}
+
+	void OnDrawGizmos() {
+
+		// Only usable links are drawn.
+		if (up != null && up_ativo) {
+			UnityEngine.Gizmos.DrawLine(gameObject.transform.position, up.transform.position);
+					}
+
+		if (down != null && down_ativo) {
+			UnityEngine.Gizmos.DrawLine(gameObject.transform.position, down.transform.position);
+					}
+	
+		if (left != null && left_ativo) {
+			UnityEngine.Gizmos.DrawLine(gameObject.transform.position, left.transform.position);
+					}
+	
+		if (right != null && right_ativo) {
+			UnityEngine.Gizmos.DrawLine(gameObject.transform.position, right.transform.position);
+					}
+
+	}
+
+	public void calcula_links() {
+		UnityEngine.RaycastHit hit;
+		hit = new UnityEngine.RaycastHit();
+		
+		//Down
+		if (down_auto) {
+			down = null;
+			UnityEngine.Ray ray_down = new UnityEngine.Ray(gameObject.transform.position,UnityEngine.Vector3.back );
+			
+			// The first collider hit toward -z must be a node, otherwise the link stays null, so
+			// any other collider blocks it.
+			if (UnityEngine.Physics.Raycast (ray_down, out hit)) {
+				if (hit.collider.GetComponent(typeof(Conector))) 
+				{
+					down_ativo = false;
+					down = hit.collider.gameObject;
+					UnityEngine.GameObject auxiliar = down;
+					bool flag_novo_down = false;
+					if (auxiliar.GetComponent(typeof(Conector))) {
+						flag_novo_down = true;
+					}
+				
+					// Follows the neighbour's own down link to the end of the chain, so the link
+					// jumps to the farthest node. For example, if the ray hits B, B.down is C and
+					// C.down is null, then down becomes C. Links in one direction must not form a
+					// loop, or this never ends.
+					while(flag_novo_down) {
+						down_ativo = true;
+						UnityEngine.GameObject aux = auxiliar;
+						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
+						if (script_nov.down != null ) {
+							auxiliar = script_nov.down;
+						} 
+						else 
+						{
+							flag_novo_down = false;
+							break;
+						}
+					}
+		
+					down = auxiliar;
+				}
+			}
+			
+		}
+		else
+		{
+			if (down != null  ) {
+					down_ativo = true;
+					UnityEngine.RaycastHit hit_down;
+				// A set link is blocked only when the first thing on the line is not the target
+				// and has neither a Conector nor a ConectorBezier. A clear line keeps it usable.
+				if (UnityEngine.Physics.Linecast(transform.position, down.transform.position, out hit_down)) {
+
+						if (hit_down.collider.gameObject != down) {
+							if (!hit_down.collider.gameObject.GetComponent(typeof(Conector))) {							
+								if (!hit_down.collider.gameObject.GetComponent(typeof(ConectorBezier))) {
+									down_ativo = false;
+								}
+							}
+						}
+				}
+			}
+		}
+		
+		//UP
+		if (up_auto) {
+			// Up, left and right repeat the down logic along +z, -x and +x.
+			up = null;
+			UnityEngine.Ray ray_up = new UnityEngine.Ray(gameObject.transform.position,UnityEngine.Vector3.forward);
+			if (UnityEngine.Physics.Raycast (ray_up, out hit)) {
+				if (hit.collider.GetComponent(typeof(Conector))) 
+				{
+					up_ativo = false;
+					up = hit.collider.gameObject;
+					UnityEngine.GameObject auxiliar = up;
+					bool flag_novo_up = false;
+					if (auxiliar.GetComponent(typeof(Conector))) {
+						flag_novo_up = true;
+					}
+				
+					while(flag_novo_up) {
+						up_ativo = true;
+						UnityEngine.GameObject aux = auxiliar;
+						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
+						if (script_nov.up != null ) {
+							auxiliar = script_nov.up;
+						} 
+						else 
+						{
+							flag_novo_up = false;
+							break;
+						}
+					}
+		
+					up = auxiliar;
+				}
+			}
+		}
+		else
+		{
+			if (up != null  ) { 
+					up_ativo = true;
+					UnityEngine.RaycastHit hit_up;
+				if (UnityEngine.Physics.Linecast(transform.position, up.transform.position, out hit_up)) {
+
+				
+						if (hit_up.collider.gameObject != up) {
+							if (!hit_up.collider.gameObject.GetComponent(typeof(Conector))) {
+								if (!hit_up.collider.gameObject.GetComponent(typeof(ConectorBezier))) {
+									up_ativo = false;
+								}
+							}
+						}
+				}
+			}
+		}
+
+		//Left
+		if (left_auto) {
+			left = null;
+			UnityEngine.Ray ray_left = new UnityEngine.Ray(gameObject.transform.position,UnityEngine.Vector3.left);
+			
+			if (UnityEngine.Physics.Raycast (ray_left, out hit)) {
+				if (hit.collider.GetComponent(typeof(Conector))) 
+				{
+					left_ativo = false;
+					left = hit.collider.gameObject;
+					UnityEngine.GameObject auxiliar = left;
+					bool flag_novo_left = false;
+					if (auxiliar.GetComponent(typeof(Conector))) {
+						flag_novo_left = true;
+					}
+				
+					while(flag_novo_left) {
+						left_ativo = true;
+						UnityEngine.GameObject aux = auxiliar;
+						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
+						if (script_nov.left != null ) {
+							auxiliar = script_nov.left;
+						} 
+						else 
+						{
+							flag_novo_left = false;
+							break;
+						}
+					}
+		
+					left = auxiliar;
+				}
+			}
+		}
+		else
+		{
+			if (left != null ) {
+					left_ativo = true;
+					UnityEngine.RaycastHit hit_left;
+				if (UnityEngine.Physics.Linecast(transform.position, left.transform.position,out hit_left)) {
+						if (hit_left.collider.gameObject != left) {
+							if (!hit_left.collider.gameObject.GetComponent(typeof(Conector))) {
+								
+								if (!hit_left.collider.gameObject.GetComponent(typeof(ConectorBezier))) {
+									left_ativo = false;
+								}
+							}
+						}
+					}
+			}
+		}
+
+
+		//right
+		if (right_auto) {
+			right = null;
+			UnityEngine.Ray ray_right = new UnityEngine.Ray(gameObject.transform.position,UnityEngine.Vector3.right);
+			
+			if (UnityEngine.Physics.Raycast (ray_right, out hit)) {
+				if (hit.collider.GetComponent(typeof(Conector))) 
+				{
+					right_ativo = false;
+					right = hit.collider.gameObject;
+					UnityEngine.GameObject auxiliar = right;
+					bool flag_novo_right = false;
+					if (auxiliar.GetComponent(typeof(Conector))) {
+						flag_novo_right = true;
+					}
+				
+					while(flag_novo_right) {
+						right_ativo = true;
+						UnityEngine.GameObject aux = auxiliar;
+						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
+						if (script_nov.right != null ) {
+							auxiliar = script_nov.right;
+						} 
+						else 
+						{
+							flag_novo_right = false;
+							break;
+						}
+					}
+		
+					right = auxiliar;
+				}
+			}						
+		}
+		else
+		{
+			if (right != null  ) {
+					right_ativo = true;
+					UnityEngine.RaycastHit hit_right;
+				if (UnityEngine.Physics.Linecast(transform.position, right.transform.position, out hit_right)) {
+						if (hit_right.collider.gameObject != right) {
+							if (!hit_right.collider.gameObject.GetComponent(typeof(Conector))) {
+								
+								if (!hit_right.collider.gameObject.GetComponent(typeof(ConectorBezier))) {
+									right_ativo = false;
+								}
+							}
+						}
+					}
+			}
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class orientaation : MonoBehaviour {
+	
+	public Transform orienta;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	void OnDrawGizmos()
+	{
+		
+		var sensorDialPos = orienta.position;
+        var targetPos = transform.position;
+			
+		// This runs on every gizmo redraw, even in the editor, and turns the object to face
+		// orienta. The ray runs from this object to orienta.
+		transform.LookAt(sensorDialPos);
+		
+		Gizmos.DrawRay (targetPos, (targetPos-sensorDialPos)*-1);
+   	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
