@@ -41,10 +41,10 @@ static class Apoio
     /// Loads a level made of the objects Jogo looks up, the ball on N1 and the given objects, then
     /// waits for its intro to end so that keys count.
     /// </summary>
-    public static void Nivel(string objetos)
+    public static void Nivel(string objetos, string cena = "cenario1")
     {
         string pasta = Directory.CreateTempSubdirectory().FullName;
-        File.WriteAllText(Path.Combine(pasta, "cenario1.txt"), @"
+        File.WriteAllText(Path.Combine(pasta, cena + ".txt"), @"
 Camera tag=MainCamera
   Camera
   Jogo level=1
@@ -61,13 +61,17 @@ Player tag=Player position=0,0.5,0 scale=0.6,0.6,0.6
   MeshRenderer
   Player Destino=N1
 " + objetos);
-        Abrir("cenario1", pasta);
+        Abrir(cena, pasta);
         Motor.Esperar(9.5f);
     }
 
     /// <summary>A node: a trigger box with a Conector, and the Conector's fields if given.</summary>
     public static string No(string nome, float x, float z, string campos = "") =>
         $"{nome} position={x},0.5,{z}\n  BoxCollider isTrigger=true\n  MeshRenderer\n  Conector {campos}\n";
+
+    /// <summary>The diamond on a node's spot, with its inactive particle.</summary>
+    public static string Diamante(float x, float z) =>
+        $"Particula active=false\nLosango position={x},0.5,{z} scale=0.5,0.5,0.5\n  BoxCollider isTrigger=true\n  losango Particula=Particula\n";
 
     public static void Tecla(string tecla, float depois = 1)
     {
