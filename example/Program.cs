@@ -1,5 +1,6 @@
 // Example host: loads a scene through the engine stand-in, runs frames of 0.02 s and takes one
-// command a line on standard input (see README). Debug.Log, sounds and level loads print as they happen.
+// command a line on standard input (see README; " #" starts a comment). Debug.Log, sounds and
+// level loads print as they happen.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -17,6 +18,7 @@ Application.LoadLevel(cena);
 Motor.Quadro();
 for (string linha; (linha = Console.ReadLine()) != null;)
 {
+    if (linha.Contains(" #")) linha = linha.Substring(0, linha.IndexOf(" #"));
     string[] p = linha.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
     if (p.Length == 0 || p[0].StartsWith("#")) continue;
     float Numero(int i) => float.Parse(p[i], CultureInfo.InvariantCulture);
