@@ -2,17 +2,20 @@
 // GUI on a 640x480 screen and the editor gizmos. Nothing is rendered: each frame's draws are
 // recorded for the host to print.
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
-    /// <summary>One thing drawn this frame: what (label, texture, button, field), where, its text and texture.</summary>
+    /// <summary>One thing drawn this frame: what (label, texture, button, field), where, its text, texture and GUI.color.</summary>
     public class Desenho
     {
         public string tipo, texto, textura;
         public Rect rect;
+        public Color cor;
 
         public override string ToString() =>
-            tipo + " " + rect + (texto != null ? " \"" + texto + "\"" : "") + (textura != null ? " [" + textura + "]" : "");
+            tipo + " " + rect + (texto != null ? " \"" + texto + "\"" : "") + (textura != null ? " [" + textura + "]" : "")
+            + (cor.r + cor.g + cor.b + cor.a < 4 ? string.Format(CultureInfo.InvariantCulture, " color ({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", cor.r, cor.g, cor.b, cor.a) : "");
     }
 
     public static class Screen
@@ -76,7 +79,7 @@ namespace UnityEngine
         public static Matrix4x4 matrix;
 
         static void Gravar(string tipo, Rect rect, string texto, Texture textura) =>
-            Motor.Desenhos.Add(new Desenho { tipo = tipo, rect = rect, texto = texto, textura = textura?.name });
+            Motor.Desenhos.Add(new Desenho { tipo = tipo, rect = rect, texto = texto, textura = textura?.name, cor = color });
 
         public static void Label(Rect position, string text, GUIStyle style) => Gravar("label", position, text, null);
 

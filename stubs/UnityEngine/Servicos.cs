@@ -146,19 +146,20 @@ namespace UnityEngine
     /// </summary>
     public class WWW
     {
-        static readonly HttpClient cliente = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         readonly Task<string> pedido;
         string falha;
 
-        public WWW(string url) { pedido = Pedir(() => cliente.GetAsync(url)); }
+        public WWW(string url) { pedido = Pedir(c => c.GetAsync(url)); }
 
-        public WWW(string url, WWWForm form) { pedido = Pedir(() => cliente.PostAsync(url, new FormUrlEncodedContent(form.campos))); }
+        public WWW(string url, WWWForm form) { pedido = Pedir(c => c.PostAsync(url, new FormUrlEncodedContent(form.campos))); }
 
-        async Task<string> Pedir(Func<Task<HttpResponseMessage>> enviar)
+        /// <summary>A client of its own, so that it takes the proxy setting in force now.</summary>
+        async Task<string> Pedir(Func<HttpClient, Task<HttpResponseMessage>> enviar)
         {
             try
             {
-                using HttpResponseMessage resposta = await enviar();
+                using HttpClient cliente = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+                using HttpResponseMessage resposta = await enviar(cliente);
                 string corpo = await resposta.Content.ReadAsStringAsync();
                 if (!resposta.IsSuccessStatusCode) falha = (int)resposta.StatusCode + " " + resposta.ReasonPhrase;
                 return corpo;
