@@ -821,11 +821,10 @@ public class Jogo : MonoBehaviour {
 		
 		
 
-		// tempo_bonus counts down as tempo_limite minus tempo. Once it has gone negative it is
-		// pinned to 0 and stays there, because the else branch that would recompute it no longer
-		// runs. Example: limit 60, tempo 61.5 gives -1.5 for one frame, then 0 from the next frame
-		// on.
-		if(tempo_bonus < 0) {
+		// tempo_bonus counts down as tempo_limite minus tempo. Once tempo passes the limit it is
+		// pinned to 0 and stays there, so it is never shown or saved below 0. Example: limit 60,
+		// tempo 61.5 gives 0.
+		if(tempo_limite - tempo < 0) {
 			
 			tempo_bonus = 0;
 			

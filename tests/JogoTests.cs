@@ -141,6 +141,19 @@ public class JogoTests
     }
 
     [Fact]
+    public void NivelTerminadoDepoisDoLimiteGravaBonusZeroEmQualquerQuadro()
+    {
+        for (int quadros = 0; quadros < 2; quadros++)
+        {
+            Nivel(No("N1", 0, 0) + No("N2", -2, 0) + Diamante(-2, 0));
+            Motor.Esperar(61 + quadros * Motor.Passo);
+            Tecla("up", 0.5f);
+            Assert.True(PlayerPrefs.HasKey("bonus_level_1"));
+            Assert.Equal(0, PlayerPrefs.GetInt("bonus_level_1"));
+        }
+    }
+
+    [Fact]
     public void FimPulaAAberturaEEscreveFIM()
     {
         Abrir("fim");
