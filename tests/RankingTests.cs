@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static Apoio;
@@ -16,10 +17,10 @@ public class RankingTests
     }
 
     [Fact]
-    public void FimSomaEnviaONomeEORankingDestacaALinhaDoJogador()
+    public async Task FimSomaEnviaONomeEORankingDestacaALinhaDoJogador()
     {
         ServidorRanking servidor = Servidor();
-        new HttpClient().GetStringAsync("http://ranking.example/?opt=gravar&nome=Bia&tempo=00:50:00&pontos=99").Wait();
+        await new HttpClient().GetStringAsync("http://ranking.example/?opt=gravar&nome=Bia&tempo=00:50:00&pontos=99");
         Abrir("fim", null, "bonus_level_1", 10, "bonus_level_3", 5, "tempo_level_1", 30.5f, "tempo_level_3", 40.25f);
         Assert.Contains("15", Textos());
         Assert.Contains("01:10:75", Textos());
