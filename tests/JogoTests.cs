@@ -178,7 +178,7 @@ public class JogoTests
             Assert.InRange(luz[i], 0.8f, 1.8f);
         }
         Assert.True(luz.Max() - luz.Min() > 0.1f);
-        Vector3 olhar = GameObject.Find("CameraVoadora").transform.forward;
+        Vector3 olhar = GameObject.Find("CameraVoadora").transform.rotation * Vector3.forward;
         Assert.Equal((new Vector3(5, 0, 5) - Posicao("CameraVoadora")).normalized, olhar);
     }
 

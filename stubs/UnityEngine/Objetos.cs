@@ -196,8 +196,6 @@ namespace UnityEngine
             set => localPosition = pai == null ? value : value - pai.position;
         }
 
-        public Vector3 forward => rotation * Vector3.forward;
-
         public Transform Find(string name) => filhos.Find(f => f.name == name);
 
         public void LookAt(Vector3 alvo)
