@@ -45,7 +45,7 @@ namespace UnityEngine
 
         public static void Escrever(string texto) => Saida(texto);
 
-        public static IEnumerable<GameObject> Objetos() => objetos.Where(o => !o.destruido);
+        public static IEnumerable<GameObject> Objetos() => objetos;
 
         public static IEnumerable<string> Componentes(GameObject go) => go.componentes.Select(c => c.GetType().Name);
 
@@ -90,7 +90,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<MonoBehaviour> Vivos() =>
-            comportamentos.Where(m => !m.destruido && m.enabled && m.gameObject.activeInHierarchy);
+            comportamentos.Where(m => m.enabled && m.gameObject.activeInHierarchy);
 
         static void Mandar(string metodo)
         {
@@ -99,7 +99,6 @@ namespace UnityEngine
 
         static void Mandar(MonoBehaviour m, string metodo, object arg = null)
         {
-            if (m.destruido) return;
             MethodInfo mi = m.GetType().GetMethod(metodo, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
             if (mi != null) Chamar(m, mi, arg == null ? null : new[] { arg });
         }

@@ -70,10 +70,10 @@ namespace UnityEngine
         public AudioSource audio => (AudioSource)GetComponent(typeof(AudioSource));
 
         public static GameObject Find(string name) =>
-            Motor.objetos.Find(go => go.name == name && go.activeInHierarchy && !go.destruido);
+            Motor.objetos.Find(go => go.name == name && go.activeInHierarchy);
 
         public static GameObject FindGameObjectWithTag(string tag) =>
-            Motor.objetos.Find(go => go.tag == tag && go.activeInHierarchy && !go.destruido);
+            Motor.objetos.Find(go => go.tag == tag && go.activeInHierarchy);
 
         /// <summary>
         /// Adds a component. Like the engine's serializer, public GUIStyle and array fields left null
