@@ -246,8 +246,8 @@ public class Jogo : MonoBehaviour {
 		tarja_preta.Apply();
 		
 		// adiciona o script que faz o efeito de transição na camera voadora....
-		GameObject.Find("CameraVoadora").AddComponent(typeof(CameraFade));
-		((CameraFade)GameObject.Find("CameraVoadora").GetComponent(typeof(CameraFade))).StartFade(new Color(0f,0f,0f,1f),0f);
+		if(!fim) GameObject.Find("CameraVoadora").AddComponent(typeof(CameraFade));
+		if(!fim) ((CameraFade)GameObject.Find("CameraVoadora").GetComponent(typeof(CameraFade))).StartFade(new Color(0f,0f,0f,1f),0f);
 		
 		// inicializa a corrotina do começo.
 		if(!fim) StartCoroutine(executar_abertura());

@@ -157,9 +157,13 @@ public class JogoTests
     public void FimPulaAAberturaEEscreveFIM()
     {
         Abrir("fim");
-        Motor.Esperar(6);
+        Motor.Esperar(2);
         Assert.Contains("FIM", Textos());
         Assert.DoesNotContain(Textos(), t => t.StartsWith("Level"));
+        // The end screen's name field is drawn, and no full-screen draw with any alpha covers it.
+        int campo = Motor.Desenhos.FindIndex(d => d.tipo == "field");
+        Assert.True(campo >= 0);
+        Assert.DoesNotContain(Motor.Desenhos.Skip(campo), d => d.rect.width >= 640 && d.rect.height >= 480 && d.cor.a > 0);
     }
 
     [Fact]
