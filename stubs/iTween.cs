@@ -13,7 +13,7 @@ public class iTween : MonoBehaviour
 
     string tipo;
     Hashtable args;
-    float inicio, tempo;
+    float inicio, tempo, comprimento;
     EaseType curva;
     bool comecou, parado;
     Vector3 de;
@@ -73,7 +73,10 @@ public class iTween : MonoBehaviour
                 if (c is iTween t && t != this && t.tipo == tipo && t.comecou && !t.parado) t.Parar();
         de = tipo == "scale" ? transform.localScale : transform.position;
         if (tipo == "move")
+        {
             caminho = args["path"] is Vector3[] pontos ? pontos : new[] { de, (Vector3)args["position"] };
+            for (int i = 1; i < caminho.Length; i++) comprimento += Vector3.Distance(caminho[i - 1], caminho[i]);
+        }
         giroDe = transform.rotation;
         // The one caller gives the target angles under "position".
         if (tipo == "rotate") giroPara = Quaternion.Euler((Vector3)args["position"]);
@@ -111,9 +114,7 @@ public class iTween : MonoBehaviour
     /// <summary>The point at fraction f of the path's length, walked point to point.</summary>
     Vector3 NoCaminho(float f)
     {
-        float total = 0;
-        for (int i = 1; i < caminho.Length; i++) total += Vector3.Distance(caminho[i - 1], caminho[i]);
-        float falta = f * total;
+        float falta = f * comprimento;
         for (int i = 1; i < caminho.Length; i++)
         {
             float trecho = Vector3.Distance(caminho[i - 1], caminho[i]);
