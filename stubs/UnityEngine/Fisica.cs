@@ -21,14 +21,21 @@ namespace UnityEngine
     {
         public Vector3 size = Vector3.one;
 
-        internal Vector3 Metade => Vector3.Scale(size, transform.localScale) / 2;
+        /// <summary>Half the box on each axis, positive even where the scale is negative.</summary>
+        internal Vector3 Metade
+        {
+            get
+            {
+                Vector3 m = Vector3.Scale(size, transform.localScale) / 2;
+                return new Vector3(Math.Abs(m.x), Math.Abs(m.y), Math.Abs(m.z));
+            }
+        }
 
         internal Vector3 PontoMaisPerto(Vector3 p)
         {
             Vector3 c = transform.position, m = Metade;
-            return new Vector3(Math.Clamp(p.x, c.x - Math.Abs(m.x), c.x + Math.Abs(m.x)),
-                Math.Clamp(p.y, c.y - Math.Abs(m.y), c.y + Math.Abs(m.y)),
-                Math.Clamp(p.z, c.z - Math.Abs(m.z), c.z + Math.Abs(m.z)));
+            return new Vector3(Math.Clamp(p.x, c.x - m.x, c.x + m.x), Math.Clamp(p.y, c.y - m.y, c.y + m.y),
+                Math.Clamp(p.z, c.z - m.z, c.z + m.z));
         }
 
         internal override bool Contem(Vector3 p) => PontoMaisPerto(p) == p;
@@ -38,8 +45,7 @@ namespace UnityEngine
             Vector3 c = transform.position, m = Metade;
             float entra = 0, sai = float.MaxValue;
             float[] o = { origem.x, origem.y, origem.z }, d = { direcao.x, direcao.y, direcao.z };
-            float[] min = { c.x - Math.Abs(m.x), c.y - Math.Abs(m.y), c.z - Math.Abs(m.z) };
-            float[] max = { c.x + Math.Abs(m.x), c.y + Math.Abs(m.y), c.z + Math.Abs(m.z) };
+            float[] min = { c.x - m.x, c.y - m.y, c.z - m.z }, max = { c.x + m.x, c.y + m.y, c.z + m.z };
             for (int i = 0; i < 3; i++)
             {
                 if (Math.Abs(d[i]) < 1e-7f)
@@ -60,8 +66,7 @@ namespace UnityEngine
             if (outro is SphereCollider esfera) return esfera.Sobrepoe(this);
             BoxCollider b = (BoxCollider)outro;
             Vector3 d = transform.position - b.transform.position, m1 = Metade, m2 = b.Metade;
-            return Math.Abs(d.x) < Math.Abs(m1.x) + Math.Abs(m2.x) && Math.Abs(d.y) < Math.Abs(m1.y) + Math.Abs(m2.y)
-                && Math.Abs(d.z) < Math.Abs(m1.z) + Math.Abs(m2.z);
+            return Math.Abs(d.x) < m1.x + m2.x && Math.Abs(d.y) < m1.y + m2.y && Math.Abs(d.z) < m1.z + m2.z;
         }
     }
 

@@ -209,8 +209,8 @@ namespace UnityEngine
             float b = Gradiente(permutacao[permutacao[xi + 1] + yi], xf - 1, yf);
             float c = Gradiente(permutacao[permutacao[xi] + yi + 1], xf, yf - 1);
             float d = Gradiente(permutacao[permutacao[xi + 1] + yi + 1], xf - 1, yf - 1);
-            float ruido = (a + (b - a) * u) + ((c + (d - c) * u) - (a + (b - a) * u)) * v;
-            return Clamp01((ruido + 1) / 2);
+            float embaixo = a + (b - a) * u, emcima = c + (d - c) * u;
+            return Clamp01((embaixo + (emcima - embaixo) * v + 1) / 2);
         }
 
         static float Suave(float t) => t * t * t * (t * (t * 6 - 15) + 10);
