@@ -147,8 +147,9 @@ public class ConectorBezier : MonoBehaviour
 
                         // Starts at this connector's own position (distance zero), so any
                         // connector in front of the blocker can replace it; with none, the ball
-                        // stays here.
+                        // stays here and this connector is its Destino.
                         Vector3 novo_destino = transform.position;
+                        v_destino_id = -1;
 
                         //compara sa�das e encurta o caminho
                         for (int i = 0; i < caminho.Count; i++)
@@ -174,7 +175,7 @@ public class ConectorBezier : MonoBehaviour
 
                         //atualiza o destino de Player
                         (GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))
-                                                               as Player).Destino = hits[v_destino_id].collider.gameObject;
+                                                               as Player).Destino = v_destino_id < 0 ? gameObject : hits[v_destino_id].collider.gameObject;
                     }
                     else
                     {

@@ -46,13 +46,19 @@ public class MovimentoTests
     }
 
     [Fact]
-    public void ParedeNaSaidaDoTuboParaNoUltimoNoAntesDela()
+    public void ParedeNaSaidaDoTuboParaNoUltimoNoAntesDelaOuNaPontaDoTubo()
     {
         Nivel(No("N1", 0, 0) + Tubo + No("N4", -6, -2) + "Parede position=-6,0.5,-3\n  BoxCollider\n" + No("N5", -6, -5));
 
         Tecla("up", 3);
         Assert.Equal(new Vector3(-6, 0.5f, -2), Posicao("Player"));
         Assert.Same(GameObject.Find("N4"), Componente<Player>("Player").Destino);
+
+        Nivel(No("N1", 0, 0) + Tubo + "Parede position=-6,0.5,-1.5\n  BoxCollider\n" + No("N5", -6, -5));
+
+        Tecla("up", 3);
+        Assert.Equal(new Vector3(-6, 0.5f, 0), Posicao("Player"));
+        Assert.Same(GameObject.Find("T2"), Componente<Player>("Player").Destino);
     }
 
     [Fact]
