@@ -21,14 +21,14 @@ public class ChaveBloco : UnityEngine.MonoBehaviour {
 
 		destino = new UnityEngine.Vector3[objeto.Length];
 
-		// Flagged axes take posicao and the rest keep each piece's starting local position. With
+		// Flagged axes take posicao and the rest keep each piece's starting world position. With
 		// any flag set, posicao needs an entry for every objeto.
 		for (var i = 0; i < objeto.Length; i++) {
 			
 
-			if (x) destino[i].x = posicao[i].x; else destino[i].x = objeto[i].localPosition.x;
-			if (y) destino[i].y = posicao[i].y; else destino[i].y = objeto[i].localPosition.y;
-			if (z) destino[i].z = posicao[i].z; else destino[i].z = objeto[i].localPosition.z;
+			if (x) destino[i].x = posicao[i].x; else destino[i].x = objeto[i].position.x;
+			if (y) destino[i].y = posicao[i].y; else destino[i].y = objeto[i].position.y;
+			if (z) destino[i].z = posicao[i].z; else destino[i].z = objeto[i].position.z;
 
 		}
 

@@ -80,7 +80,7 @@ public class MovimentoTests
         Nivel(No("N1", 0, 0)
             + "S1 position=-2,0.5,0\n  BoxCollider isTrigger=true\n  MeshRenderer\n  Conector\n  ChaveBloco status=On oposto=S2 objeto=Bloco posicao=0,0,6 z=true\n"
             + "S2 position=2,0.5,0\n  BoxCollider isTrigger=true\n  MeshRenderer\n  Conector\n  ChaveBloco status=Off oposto=S1 objeto=Bloco posicao=0,0,3 z=true\n"
-            + "Bloco position=-4,0.5,3\n  BoxCollider\n");
+            + "Base position=1,0,10\nBloco parent=Base position=-5,0.5,-7\n  BoxCollider\n");
 
         Tecla("down");
         Assert.Equal(new Vector3(2, 0.5f, 0), Posicao("Player"));
