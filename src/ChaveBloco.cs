@@ -52,7 +52,7 @@ public class ChaveBloco : UnityEngine.MonoBehaviour {
 				for (var i = 0; i < objeto.Length; i++) {
 					
 					UnityEngine.Debug.Log ("-->" + new UnityEngine.Vector3(destino[i].x,destino[i].y,destino[i].z));
-					iTween.MoveTo(objeto[i].gameObject, iTween.Hash("position", new UnityEngine.Vector3(destino[i].x,destino[i].y,destino[i].z), "time", 0.25f, "delay", 0,"easetype", iTween.EaseType.spring ,"oncompletetarget", "atualiza_links"));
+					iTween.MoveTo(objeto[i].gameObject, iTween.Hash("position", new UnityEngine.Vector3(destino[i].x,destino[i].y,destino[i].z), "time", 0.25f, "delay", 0,"easetype", iTween.EaseType.spring ,"oncomplete", "atualiza_links", "oncompletetarget", gameObject));
 				}
 				
 				status = chave.Off;

@@ -108,7 +108,10 @@ public class iTween : MonoBehaviour
                 gameObject.SendMessage((string)args["onupdate"], valor);
                 break;
         }
-        if (t >= 1) Parar();
+        if (t < 1) return;
+        Parar();
+        // "oncomplete" names a method called at the end on "oncompletetarget", else on this object.
+        if (args["oncomplete"] is string metodo) ((GameObject)(args["oncompletetarget"] ?? gameObject)).SendMessage(metodo);
     }
 
     /// <summary>The point at fraction f of the path's length, walked point to point.</summary>
