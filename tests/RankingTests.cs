@@ -43,7 +43,7 @@ public class RankingTests
     }
 
     [Fact]
-    public void OkSemNomeNaoEnvia()
+    public void OkSemNomeNaoEnviaEEnvioQueFalhaDeixaTentarDeNovo()
     {
         ServidorRanking servidor = Servidor();
         Abrir("fim");
@@ -54,6 +54,12 @@ public class RankingTests
         Assert.Equal(0, servidor.Quantas);
         Assert.Equal("fim", Application.loadedLevelName);
         servidor.Parar();
+
+        Motor.Quadro(digitado: "Ana");
+        Clicar(490, 375);
+        Motor.Esperar(0.5f);
+        Assert.DoesNotContain(Textos(), t => t.StartsWith("Sending"));
+        Assert.True(Ha("button", "gui_bt_ok0"));
     }
 
     [Fact]
