@@ -305,9 +305,9 @@ public class Fim : MonoBehaviour
     string ConvMillisToTime(float tempo)
     {
         // Takes the first two digits after the decimal point from the float's text, so 125.7 gives
-        // "70"; a whole number gives "00". This relies on '.' being the decimal separator of the
-        // current culture.
-        string[] t = tempo.ToString().Split('.');
+        // "70"; a whole number gives "00". The text is written in the invariant culture, so the
+        // separator is always '.'.
+        string[] t = tempo.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
         string valor = "00";
 
         if (t.Length > 1)

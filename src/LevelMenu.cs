@@ -444,14 +444,14 @@ string ConvSecToTime(float segundos)
 string ConvMillisToTime(float tempo)
 {
 	//Corta os 2 primeiros digitos do MILLISEGUNDO
-	string[] split = tempo.ToString().Split('.');
+	string[] split = tempo.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 				
 	string millisec = "00";
 	if(split.Length > 1 )
 	{
 		// Keeps the first two digits after the point, padded with zeros. For example, 125.4 gives
-		// "40" and 125.456 gives "45". Only a '.' separator in the float's string form yields a
-		// fraction; otherwise the result is "00".
+		// "40" and 125.456 gives "45". The float is written in the invariant culture, so the
+		// separator is always '.'; a whole number gives "00".
 		millisec = (split[1].ToString()+"00").Substring(0,2);
 	}
 	else

@@ -240,7 +240,7 @@ public class ranking : MonoBehaviour {
 	
 	private string ConvMillisToTime(float tempo)
 	{
-		string[] tempo_cat = tempo.ToString().Split('.');
+		string[] tempo_cat = tempo.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
     	string tempo_show="00";
 		if(tempo_cat.Length>1)
 		{
