@@ -17,10 +17,9 @@ public class losango : MonoBehaviour {
 			(other.gameObject.GetComponent(typeof(Player)) as Player).coletaItem();
 			DestroyObject(gameObject);
 			// The pickup's own destroy is deferred to the end of the frame, so its position can
-			// still be read here. Instantiate takes the prefab's position, so the prefab is moved
-			// first.
-			Particula.transform.position = gameObject.transform.position;
-			Instantiate(Particula);
+			// still be read here. The copy is moved onto it; the prefab itself stays as it is.
+			GameObject copia = Instantiate(Particula) as GameObject;
+			copia.transform.position = gameObject.transform.position;
 		}
 	}
 	
