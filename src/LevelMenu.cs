@@ -301,8 +301,8 @@ void OnGUI() {
 	GUI.color = Color.white;
 	if(GUI.Button(new Rect(150, 412, 350, 50),new GUIContent("", "bt_main"), style_bt ))
 	{
-		audio.PlayOneShot(sound_btclick,1.3f*4);
-		Application.LoadLevel("Main");
+		// load_level plays the click and fades before the scene changes.
+		StartCoroutine(load_level("Main"));
 	}
 	
 	

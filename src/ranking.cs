@@ -208,7 +208,7 @@ public class ranking : MonoBehaviour {
 		// "bt_main" is only the tooltip.
 		if(GUI.Button(new Rect(150,412,350,50),new GUIContent("","bt_main"),gui_style)) {
 			audio.PlayOneShot(sound_btclick,5.2f);
-			Application.LoadLevel("Main");
+			StartCoroutine(load_level("Main"));
 		}
 		
 	}

@@ -35,7 +35,7 @@ public class JogoTests
 
         Abrir("LevelMenu");
         Clicar(300, 430);
-        Motor.Quadro();
+        Motor.Esperar(1.1f);
         Assert.Equal("Main", Application.loadedLevelName);
     }
 
