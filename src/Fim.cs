@@ -250,13 +250,13 @@ public class Fim : MonoBehaviour
         WWW download = new WWW("http://ranking.example/games/brainball/ranking.php", form);
 
         yield return download;
-        status_gravando = false;
 
         // An empty reply and a reply of "0" are both treated as not saved, and the player stays on
         // this screen, where the name field and OK come back.
         if (download.text == string.Empty)
         {
             Debug.Log("Nenhuma informação foi encontrada. Tente mais tarde.");
+            status_gravando = false;
         }
         else
         {
@@ -275,6 +275,7 @@ public class Fim : MonoBehaviour
             else
             {
                 Debug.Log("Erro na gravação");
+                status_gravando = false;
             }
         }
     }
