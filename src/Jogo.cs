@@ -529,7 +529,7 @@ public class Jogo : MonoBehaviour {
 		((CameraFade)GameObject.Find("Camera").GetComponent(typeof(CameraFade))).StartFade(new Color(0f,0f,0f,1f),.5f);		
 		
 		if(morto) {
-			yield return new WaitForSeconds(0);	
+			yield return new WaitForSeconds(.5f);	
 		}
 		
 		// Reloads the current scene, so a restart gets fresh state from Start.

@@ -104,7 +104,7 @@ public class JogoTests
 
         Saida.Clear();
         Clicar(300, 260);
-        Motor.Esperar(0.1f);
+        Motor.Esperar(0.6f);
         Assert.Contains("loaded: cenario1", Saida);
     }
 
