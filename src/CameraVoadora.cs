@@ -1,7 +1,9 @@
-public class CameraVoadora : UnityEngine.MonoBehaviour {
+using UnityEngine;
+
+public class CameraVoadora : MonoBehaviour {
 
 	public bool LookAt = false;
-	public UnityEngine.Vector3 LookAt_pos;
+	public Vector3 LookAt_pos;
 	public bool Voando = true;
 
 
@@ -15,11 +17,11 @@ public class CameraVoadora : UnityEngine.MonoBehaviour {
 		
 		if (Voando) {
 			// Orbit: x spans -10 to 20 and z spans -5 to 15, at a fixed height of 4.
-			transform.position = new UnityEngine.Vector3(5+UnityEngine.Mathf.Sin(UnityEngine.Time.time/10.5f)*15,4,5+UnityEngine.Mathf.Cos(UnityEngine.Time.time/2 )*10);
+			transform.position = new Vector3(5+Mathf.Sin(Time.time/10.5f)*15,4,5+Mathf.Cos(Time.time/2 )*10);
 		}
 		
-		if (UnityEngine.GameObject.Find("lightExplode")) {
-			UnityEngine.GameObject.Find("lightExplode").light.intensity = 0.8f + UnityEngine.Mathf.PerlinNoise(UnityEngine.Mathf.PerlinNoise(5,UnityEngine.Time.time/4),UnityEngine.Time.time*3);
+		if (GameObject.Find("lightExplode")) {
+			GameObject.Find("lightExplode").light.intensity = 0.8f + Mathf.PerlinNoise(Mathf.PerlinNoise(5,Time.time/4),Time.time*3);
 		}
 
 
@@ -35,7 +37,7 @@ public class CameraVoadora : UnityEngine.MonoBehaviour {
 		}
 		else 
 		{
-			transform.LookAt(new UnityEngine.Vector3(5,0,5));
+			transform.LookAt(new Vector3(5,0,5));
 		}
 
 

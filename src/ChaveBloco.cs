@@ -1,25 +1,25 @@
-using System;
+using UnityEngine;
 
 /// <summary>
 /// One-shot switch: it acts only while On, then passes On to the switch in oposto, which must carry
 /// a ChaveBloco.
 /// </summary>
-public class ChaveBloco : UnityEngine.MonoBehaviour {
+public class ChaveBloco : MonoBehaviour {
 
 	public enum chave {Off,On};
 	public chave status;
 
-	public UnityEngine.GameObject oposto;
-	public UnityEngine.Transform[] objeto;
-	public UnityEngine.Vector3[] posicao;
+	public GameObject oposto;
+	public Transform[] objeto;
+	public Vector3[] posicao;
 	public bool x,y,z;
-	UnityEngine.Vector3[] destino;
+	Vector3[] destino;
 
-	UnityEngine.AudioClip som;
+	AudioClip som;
 
 	void Start() {
 
-		destino = new UnityEngine.Vector3[objeto.Length];
+		destino = new Vector3[objeto.Length];
 
 		// Flagged axes take posicao and the rest keep each piece's starting world position. With
 		// any flag set, posicao needs an entry for every objeto.
@@ -32,33 +32,33 @@ public class ChaveBloco : UnityEngine.MonoBehaviour {
 
 		}
 
-		som = UnityEngine.Resources.Load("Sounds/Chave") as UnityEngine.AudioClip;
+		som = Resources.Load("Sounds/Chave") as AudioClip;
 
 	}
 	
-	void OnTriggerEnter(UnityEngine.Collider other) {
+	void OnTriggerEnter(Collider other) {
 		// Darkens for any collider, before the Player tag check.
-		gameObject.renderer.material.SetColor ("_Color", new UnityEngine.Color (0, 0, 0, 1));
+		gameObject.renderer.material.SetColor ("_Color", new Color (0, 0, 0, 1));
 
 		if (other.gameObject.tag == "Player") {
 
-			UnityEngine.Debug.Log(status);
+			Debug.Log(status);
 			if (status == chave.On) {
-				UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(som, 2);
+				GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(som, 2);
 			}
 
 			if (status == chave.On) 
 			{
 				for (var i = 0; i < objeto.Length; i++) {
 					
-					UnityEngine.Debug.Log ("-->" + new UnityEngine.Vector3(destino[i].x,destino[i].y,destino[i].z));
-					iTween.MoveTo(objeto[i].gameObject, iTween.Hash("position", new UnityEngine.Vector3(destino[i].x,destino[i].y,destino[i].z), "time", 0.25f, "delay", 0,"easetype", iTween.EaseType.spring ,"oncomplete", "atualiza_links", "oncompletetarget", gameObject));
+					Debug.Log ("-->" + new Vector3(destino[i].x,destino[i].y,destino[i].z));
+					iTween.MoveTo(objeto[i].gameObject, iTween.Hash("position", new Vector3(destino[i].x,destino[i].y,destino[i].z), "time", 0.25f, "delay", 0,"easetype", iTween.EaseType.spring ,"oncomplete", "atualiza_links", "oncompletetarget", gameObject));
 				}
 				
 				status = chave.Off;
 				((oposto.GetComponent(typeof(ChaveBloco))) as ChaveBloco).status = chave.On;
 				
-				oposto.renderer.material.SetColor ("_Color", new UnityEngine.Color (1, 1, 1, 1));
+				oposto.renderer.material.SetColor ("_Color", new Color (1, 1, 1, 1));
 				// Runs while the pieces are still sliding, so OnTriggerExit recalculates again
 				// once the player leaves.
 				atualiza_links();
@@ -68,11 +68,11 @@ public class ChaveBloco : UnityEngine.MonoBehaviour {
 		}
 	}
 
-	void OnTriggerExit(UnityEngine.Collider other) {
+	void OnTriggerExit(Collider other) {
 		
 	
 		if (other.gameObject.tag == "Player") {
-			Conector[] pontos = (UnityEngine.Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
+			Conector[] pontos = (Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
 			foreach(Conector  ponto in pontos)
 			{
 				ponto.calcula_links();
@@ -81,12 +81,12 @@ public class ChaveBloco : UnityEngine.MonoBehaviour {
 	}
 
 	void atualiza_links() {
-		Conector[] pontos = (UnityEngine.Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
+		Conector[] pontos = (Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
 		foreach(Conector  ponto in pontos)
 		{
 			ponto.calcula_links();
 		}
-		UnityEngine.Debug.Log ("atualiza");
+		Debug.Log ("atualiza");
 	}
 
 	void Update() {

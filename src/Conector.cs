@@ -1,17 +1,17 @@
-using System;
+using UnityEngine;
 
 /// <summary>
 /// A movement node. Directions with the _auto flag find their link by raycast. The others keep the
 /// inspector value and are only checked for blocking. The _ativo flags say whether a link may be
 /// used.
 /// </summary>
-public class Conector : UnityEngine.MonoBehaviour {
+public class Conector : MonoBehaviour {
 
 
-	public UnityEngine.GameObject up;
-	public UnityEngine.GameObject right;
-	public UnityEngine.GameObject left;
-	public UnityEngine.GameObject down;
+	public GameObject up;
+	public GameObject right;
+	public GameObject left;
+	public GameObject down;
 
 	public bool up_auto = true;
 	bool up_ativo = true;
@@ -29,7 +29,7 @@ public class Conector : UnityEngine.MonoBehaviour {
 	bool ativo;
 
 
-	UnityEngine.AudioClip sound_move;
+	AudioClip sound_move;
 
 	void Start() {
 		// Inspector values on auto directions are discarded, and the raycast decides.
@@ -40,17 +40,17 @@ public class Conector : UnityEngine.MonoBehaviour {
 
 		calcula_links();
 
-		UnityEngine.MeshRenderer malha_renderer = (UnityEngine.MeshRenderer) GetComponent(typeof(UnityEngine.MeshRenderer));
+		MeshRenderer malha_renderer = (MeshRenderer) GetComponent(typeof(MeshRenderer));
 		// Requires a MeshRenderer, and the node is hidden at runtime.
 		malha_renderer.enabled = false;
 
-		sound_move = UnityEngine.Resources.Load("Sounds/Pheew3") as UnityEngine.AudioClip;
+		sound_move = Resources.Load("Sounds/Pheew3") as AudioClip;
 		
 	}
 
 	void Update() {
 	
-		if (ativo && (UnityEngine.GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(Jogo)) as Jogo).ativo) {
+		if (ativo && (GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(Jogo)) as Jogo).ativo) {
 
 		if (!gameObject.GetComponent(typeof(ConectorBezier))) 
 			{
@@ -62,24 +62,24 @@ public class Conector : UnityEngine.MonoBehaviour {
 
 			// Keys map onto links rotated from their names: up uses left, right uses up, down uses
 			// right and left uses down.
-			if (UnityEngine.Input.GetKeyDown ("up"))
+			if (Input.GetKeyDown ("up"))
 				x_more = true;
 
-			if (UnityEngine.Input.GetKeyDown ("left"))
+			if (Input.GetKeyDown ("left"))
 					z_less = true;
 
-			if (UnityEngine.Input.GetKeyDown ("right"))
+			if (Input.GetKeyDown ("right"))
 					x_less = true;
 
-			if (UnityEngine.Input.GetKeyDown ("down"))
+			if (Input.GetKeyDown ("down"))
 					z_more = true;
 
 
 			// Any non-mouse key press recalculates every node twice. A node's link reads its
 			// neighbours' links, so the second pass sees the first pass's results whatever order
 			// the nodes come in.
-			if (UnityEngine.Input.anyKeyDown && !UnityEngine.Input.GetMouseButtonDown(0) && !UnityEngine.Input.GetMouseButtonDown(1) && !UnityEngine.Input.GetMouseButtonDown(2)) {
-					Conector[] pontos = (UnityEngine.Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
+			if (Input.anyKeyDown && !Input.GetMouseButtonDown(0) && !Input.GetMouseButtonDown(1) && !Input.GetMouseButtonDown(2)) {
+					Conector[] pontos = (Object.FindSceneObjectsOfType(typeof(Conector)) as Conector[]);
 					foreach(Conector ponto in pontos)
 					{
 						ponto.calcula_links();
@@ -98,69 +98,69 @@ public class Conector : UnityEngine.MonoBehaviour {
 		if (x_less && up != null && up_ativo) 
 				{
 
-					UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
-					float distancia = UnityEngine.Vector3.Distance(transform.position, up.transform.position);
+					GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
+					float distancia = Vector3.Distance(transform.position, up.transform.position);
 					float tempo = distancia/velocidade;
 
-					iTween.MoveTo(UnityEngine.GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", up.transform.position, "time", tempo, "delay", 0,"easetype", iTween.EaseType.linear));
+					iTween.MoveTo(GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", up.transform.position, "time", tempo, "delay", 0,"easetype", iTween.EaseType.linear));
 					// Input stays off until a trigger enters the node now stored as the player's
 					// Destino.
 					ativo = false;
-					((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = up;
+					((GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = up;
 				}
 
 				if (z_more && right != null && right_ativo) 
 				{
 
-					UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
-					float distancia = UnityEngine.Vector3.Distance(transform.position, right.transform.position);
+					GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
+					float distancia = Vector3.Distance(transform.position, right.transform.position);
 					float tempo = distancia/velocidade;
 
-					iTween.MoveTo(UnityEngine.GameObject.FindGameObjectWithTag("Player"),iTween.Hash("position", right.transform.position, "time", tempo, "delay", 0,"easetype", iTween.EaseType.linear));
+					iTween.MoveTo(GameObject.FindGameObjectWithTag("Player"),iTween.Hash("position", right.transform.position, "time", tempo, "delay", 0,"easetype", iTween.EaseType.linear));
 					ativo = false;
-					((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = right;
+					((GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = right;
 				}
 
 
 				if (z_less && down != null && down_ativo) 
 				{
 
-					UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
-					float distancia = UnityEngine.Vector3.Distance(transform.position, down.transform.position);
+					GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
+					float distancia = Vector3.Distance(transform.position, down.transform.position);
 					float tempo = distancia/velocidade;
 					
-					iTween.MoveTo(UnityEngine.GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", down.transform.position, "time", tempo, "delay", 0, "easetype", iTween.EaseType.linear));
+					iTween.MoveTo(GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", down.transform.position, "time", tempo, "delay", 0, "easetype", iTween.EaseType.linear));
 					ativo = false; 
-					((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = down;
+					((GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = down;
 				}
 
 
 		if (x_more && left != null && left_ativo) 
 				{
 
-					UnityEngine.GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
-					float distancia = UnityEngine.Vector3.Distance(transform.position, left.transform.position);
+					GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
+					float distancia = Vector3.Distance(transform.position, left.transform.position);
 					float tempo = distancia/velocidade;
 
-					iTween.MoveTo(UnityEngine.GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", left.transform.position, "time", tempo, "delay", 0, "easetype", iTween.EaseType.linear));
+					iTween.MoveTo(GameObject.FindGameObjectWithTag("Player"), iTween.Hash("position", left.transform.position, "time", tempo, "delay", 0, "easetype", iTween.EaseType.linear));
 					ativo = false;
-					((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = left;
+					((GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = left;
 				}
 			}
 		}
 	}
 
 
-	void OnTriggerEnter(UnityEngine.Collider other) {
+	void OnTriggerEnter(Collider other) {
 	
 			// Any collider entering counts, as long as the player's Destino is this node.
-			if (((UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino == gameObject) {
+			if (((GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino == gameObject) {
 				ativo = true;
 			}
 	
 	}
 	
-	void OnTriggerExit(UnityEngine.Collider other) {
+	void OnTriggerExit(Collider other) {
 		
 		// Any collider leaving turns input off here.
 		ativo = false;
@@ -170,40 +170,40 @@ public class Conector : UnityEngine.MonoBehaviour {
 
 		// Only usable links are drawn.
 		if (up != null && up_ativo) {
-			UnityEngine.Gizmos.DrawLine(gameObject.transform.position, up.transform.position);
+			Gizmos.DrawLine(gameObject.transform.position, up.transform.position);
 					}
 
 		if (down != null && down_ativo) {
-			UnityEngine.Gizmos.DrawLine(gameObject.transform.position, down.transform.position);
+			Gizmos.DrawLine(gameObject.transform.position, down.transform.position);
 					}
 	
 		if (left != null && left_ativo) {
-			UnityEngine.Gizmos.DrawLine(gameObject.transform.position, left.transform.position);
+			Gizmos.DrawLine(gameObject.transform.position, left.transform.position);
 					}
 	
 		if (right != null && right_ativo) {
-			UnityEngine.Gizmos.DrawLine(gameObject.transform.position, right.transform.position);
+			Gizmos.DrawLine(gameObject.transform.position, right.transform.position);
 					}
 
 	}
 
 	public void calcula_links() {
-		UnityEngine.RaycastHit hit;
-		hit = new UnityEngine.RaycastHit();
+		RaycastHit hit;
+		hit = new RaycastHit();
 		
 		//Down
 		if (down_auto) {
 			down = null;
-			UnityEngine.Ray ray_down = new UnityEngine.Ray(gameObject.transform.position,UnityEngine.Vector3.back );
+			Ray ray_down = new Ray(gameObject.transform.position,Vector3.back );
 			
 			// The first collider hit toward -z must be a node, otherwise the link stays null, so
 			// any other collider blocks it.
-			if (UnityEngine.Physics.Raycast (ray_down, out hit)) {
+			if (Physics.Raycast (ray_down, out hit)) {
 				if (hit.collider.GetComponent(typeof(Conector))) 
 				{
 					down_ativo = false;
 					down = hit.collider.gameObject;
-					UnityEngine.GameObject auxiliar = down;
+					GameObject auxiliar = down;
 					bool flag_novo_down = false;
 					if (auxiliar.GetComponent(typeof(Conector))) {
 						flag_novo_down = true;
@@ -215,7 +215,7 @@ public class Conector : UnityEngine.MonoBehaviour {
 					// loop, or this never ends.
 					while(flag_novo_down) {
 						down_ativo = true;
-						UnityEngine.GameObject aux = auxiliar;
+						GameObject aux = auxiliar;
 						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
 						if (script_nov.down != null ) {
 							auxiliar = script_nov.down;
@@ -236,10 +236,10 @@ public class Conector : UnityEngine.MonoBehaviour {
 		{
 			if (down != null  ) {
 					down_ativo = true;
-					UnityEngine.RaycastHit hit_down;
+					RaycastHit hit_down;
 				// A set link is blocked only when the first thing on the line is not the target
 				// and has neither a Conector nor a ConectorBezier. A clear line keeps it usable.
-				if (UnityEngine.Physics.Linecast(transform.position, down.transform.position, out hit_down)) {
+				if (Physics.Linecast(transform.position, down.transform.position, out hit_down)) {
 
 						if (hit_down.collider.gameObject != down) {
 							if (!hit_down.collider.gameObject.GetComponent(typeof(Conector))) {							
@@ -256,13 +256,13 @@ public class Conector : UnityEngine.MonoBehaviour {
 		if (up_auto) {
 			// Up, left and right repeat the down logic along +z, -x and +x.
 			up = null;
-			UnityEngine.Ray ray_up = new UnityEngine.Ray(gameObject.transform.position,UnityEngine.Vector3.forward);
-			if (UnityEngine.Physics.Raycast (ray_up, out hit)) {
+			Ray ray_up = new Ray(gameObject.transform.position,Vector3.forward);
+			if (Physics.Raycast (ray_up, out hit)) {
 				if (hit.collider.GetComponent(typeof(Conector))) 
 				{
 					up_ativo = false;
 					up = hit.collider.gameObject;
-					UnityEngine.GameObject auxiliar = up;
+					GameObject auxiliar = up;
 					bool flag_novo_up = false;
 					if (auxiliar.GetComponent(typeof(Conector))) {
 						flag_novo_up = true;
@@ -270,7 +270,7 @@ public class Conector : UnityEngine.MonoBehaviour {
 				
 					while(flag_novo_up) {
 						up_ativo = true;
-						UnityEngine.GameObject aux = auxiliar;
+						GameObject aux = auxiliar;
 						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
 						if (script_nov.up != null ) {
 							auxiliar = script_nov.up;
@@ -290,8 +290,8 @@ public class Conector : UnityEngine.MonoBehaviour {
 		{
 			if (up != null  ) { 
 					up_ativo = true;
-					UnityEngine.RaycastHit hit_up;
-				if (UnityEngine.Physics.Linecast(transform.position, up.transform.position, out hit_up)) {
+					RaycastHit hit_up;
+				if (Physics.Linecast(transform.position, up.transform.position, out hit_up)) {
 
 				
 						if (hit_up.collider.gameObject != up) {
@@ -308,14 +308,14 @@ public class Conector : UnityEngine.MonoBehaviour {
 		//Left
 		if (left_auto) {
 			left = null;
-			UnityEngine.Ray ray_left = new UnityEngine.Ray(gameObject.transform.position,UnityEngine.Vector3.left);
+			Ray ray_left = new Ray(gameObject.transform.position,Vector3.left);
 			
-			if (UnityEngine.Physics.Raycast (ray_left, out hit)) {
+			if (Physics.Raycast (ray_left, out hit)) {
 				if (hit.collider.GetComponent(typeof(Conector))) 
 				{
 					left_ativo = false;
 					left = hit.collider.gameObject;
-					UnityEngine.GameObject auxiliar = left;
+					GameObject auxiliar = left;
 					bool flag_novo_left = false;
 					if (auxiliar.GetComponent(typeof(Conector))) {
 						flag_novo_left = true;
@@ -323,7 +323,7 @@ public class Conector : UnityEngine.MonoBehaviour {
 				
 					while(flag_novo_left) {
 						left_ativo = true;
-						UnityEngine.GameObject aux = auxiliar;
+						GameObject aux = auxiliar;
 						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
 						if (script_nov.left != null ) {
 							auxiliar = script_nov.left;
@@ -343,8 +343,8 @@ public class Conector : UnityEngine.MonoBehaviour {
 		{
 			if (left != null ) {
 					left_ativo = true;
-					UnityEngine.RaycastHit hit_left;
-				if (UnityEngine.Physics.Linecast(transform.position, left.transform.position,out hit_left)) {
+					RaycastHit hit_left;
+				if (Physics.Linecast(transform.position, left.transform.position,out hit_left)) {
 						if (hit_left.collider.gameObject != left) {
 							if (!hit_left.collider.gameObject.GetComponent(typeof(Conector))) {
 								
@@ -361,14 +361,14 @@ public class Conector : UnityEngine.MonoBehaviour {
 		//right
 		if (right_auto) {
 			right = null;
-			UnityEngine.Ray ray_right = new UnityEngine.Ray(gameObject.transform.position,UnityEngine.Vector3.right);
+			Ray ray_right = new Ray(gameObject.transform.position,Vector3.right);
 			
-			if (UnityEngine.Physics.Raycast (ray_right, out hit)) {
+			if (Physics.Raycast (ray_right, out hit)) {
 				if (hit.collider.GetComponent(typeof(Conector))) 
 				{
 					right_ativo = false;
 					right = hit.collider.gameObject;
-					UnityEngine.GameObject auxiliar = right;
+					GameObject auxiliar = right;
 					bool flag_novo_right = false;
 					if (auxiliar.GetComponent(typeof(Conector))) {
 						flag_novo_right = true;
@@ -376,7 +376,7 @@ public class Conector : UnityEngine.MonoBehaviour {
 				
 					while(flag_novo_right) {
 						right_ativo = true;
-						UnityEngine.GameObject aux = auxiliar;
+						GameObject aux = auxiliar;
 						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
 						if (script_nov.right != null ) {
 							auxiliar = script_nov.right;
@@ -396,8 +396,8 @@ public class Conector : UnityEngine.MonoBehaviour {
 		{
 			if (right != null  ) {
 					right_ativo = true;
-					UnityEngine.RaycastHit hit_right;
-				if (UnityEngine.Physics.Linecast(transform.position, right.transform.position, out hit_right)) {
+					RaycastHit hit_right;
+				if (Physics.Linecast(transform.position, right.transform.position, out hit_right)) {
 						if (hit_right.collider.gameObject != right) {
 							if (!hit_right.collider.gameObject.GetComponent(typeof(Conector))) {
 								
