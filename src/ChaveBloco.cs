@@ -51,8 +51,8 @@ public class ChaveBloco : MonoBehaviour {
 			{
 				for (var i = 0; i < objeto.Length; i++) {
 					
-					Debug.Log ("-->" + new Vector3(destino[i].x,destino[i].y,destino[i].z));
-					iTween.MoveTo(objeto[i].gameObject, iTween.Hash("position", new Vector3(destino[i].x,destino[i].y,destino[i].z), "time", 0.25f, "delay", 0,"easetype", iTween.EaseType.spring ,"oncomplete", "atualiza_links", "oncompletetarget", gameObject));
+					Debug.Log ("-->" + destino[i]);
+					iTween.MoveTo(objeto[i].gameObject, iTween.Hash("position", destino[i], "time", 0.25f, "delay", 0,"easetype", iTween.EaseType.spring ,"oncomplete", "atualiza_links", "oncompletetarget", gameObject));
 				}
 				
 				status = chave.Off;

@@ -215,8 +215,7 @@ public class Conector : MonoBehaviour {
 					// loop, or this never ends.
 					while(flag_novo_down) {
 						down_ativo = true;
-						GameObject aux = auxiliar;
-						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
+						Conector script_nov = (auxiliar.GetComponent(typeof(Conector))) as Conector;
 						if (script_nov.down != null ) {
 							auxiliar = script_nov.down;
 						} 
@@ -270,8 +269,7 @@ public class Conector : MonoBehaviour {
 				
 					while(flag_novo_up) {
 						up_ativo = true;
-						GameObject aux = auxiliar;
-						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
+						Conector script_nov = (auxiliar.GetComponent(typeof(Conector))) as Conector;
 						if (script_nov.up != null ) {
 							auxiliar = script_nov.up;
 						} 
@@ -323,8 +321,7 @@ public class Conector : MonoBehaviour {
 				
 					while(flag_novo_left) {
 						left_ativo = true;
-						GameObject aux = auxiliar;
-						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
+						Conector script_nov = (auxiliar.GetComponent(typeof(Conector))) as Conector;
 						if (script_nov.left != null ) {
 							auxiliar = script_nov.left;
 						} 
@@ -376,8 +373,7 @@ public class Conector : MonoBehaviour {
 				
 					while(flag_novo_right) {
 						right_ativo = true;
-						GameObject aux = auxiliar;
-						Conector script_nov = (aux.GetComponent(typeof(Conector))) as Conector;
+						Conector script_nov = (auxiliar.GetComponent(typeof(Conector))) as Conector;
 						if (script_nov.right != null ) {
 							auxiliar = script_nov.right;
 						} 

@@ -313,7 +313,7 @@ public class Fim : MonoBehaviour
 
         if (t.Length > 1)
         {
-            valor = (t[1].ToString() + "00").Substring(0, 2);
+            valor = (t[1] + "00").Substring(0, 2);
         }
         else
         {

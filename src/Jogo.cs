@@ -312,11 +312,11 @@ public class Jogo : MonoBehaviour {
 		((CameraFade)GameObject.Find("Camera").GetComponent(typeof(CameraFade))).StartFade(new Color(0f,0f,0f,0f),1);
 		// Removed so the flying camera's fade does not stay over the screen; the main camera's
 		// fade is removed after its 1 second fade ends.
-		Destroy((CameraFade)GameObject.Find("CameraVoadora").GetComponent(typeof(CameraFade)));
+		Destroy(GameObject.Find("CameraVoadora").GetComponent(typeof(CameraFade)));
 		
 		if(!pula_abertura) yield return new WaitForSeconds(1);
 		
-		Destroy((CameraFade)GameObject.Find("Camera").GetComponent(typeof(CameraFade)));	
+		Destroy(GameObject.Find("Camera").GetComponent(typeof(CameraFade)));	
 		
 		// The ball is lifted one unit and then sprung back to its saved position while scaling up
 		// to 0.6, so it appears to drop into place.
@@ -650,7 +650,7 @@ public class Jogo : MonoBehaviour {
 		yield return new WaitForSeconds(.3f);
 		// The Player component is removed so the ball stops reacting while it flies up and
 		// shrinks.
-		Destroy((Player)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player)));
+		Destroy(GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player)));
 		
 		Vector3 Player_pos = GameObject.FindGameObjectWithTag("Player").transform.position;
 			
@@ -683,7 +683,7 @@ public class Jogo : MonoBehaviour {
 		ativo = false;
 		
 		yield return new WaitForSeconds(.3f);
-		Destroy((Player)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player)));
+		Destroy(GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player)));
 		
 		Vector3 Player_pos = GameObject.FindGameObjectWithTag("Player").transform.position;
 			
@@ -1029,7 +1029,7 @@ public class Jogo : MonoBehaviour {
 		
 		if(pontoflotante.Length > 1) {
 			
-			milissegundos = (pontoflotante[1].ToString()+"00").Substring(0,2);
+			milissegundos = (pontoflotante[1]+"00").Substring(0,2);
 		} else {
 			
 			milissegundos = "00";

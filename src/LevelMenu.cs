@@ -211,7 +211,7 @@ void OnGUI() {
 	
 	svMat = GUI.matrix; // save current matrix
 	// substitute matrix - only scale is altered from standard
-	resMat = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3((float)Screen.width / (float)nativeWidth, (float)Screen.height / (float)nativeHeight, 1f));
+	resMat = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3((float)Screen.width / nativeWidth, (float)Screen.height / nativeHeight, 1f));
 	GUI.matrix = resMat;
 	
 	GUI.DrawTexture (
@@ -363,7 +363,7 @@ void desenha_icone(GUIStyle _guistyle, Rect thumb_rect, int _level, int minimo_d
 				// Shows minutes, seconds and hundredths. For example, 125.4 seconds gives "02:05"
 				// plus ":" plus "40", which is "02:05:40". A missing key reads as 0 and shows
 				// "00:00:00".
-				tempo = ConvSecToTime(PlayerPrefs.GetFloat("tempo_" + txt_level)).ToString()+ ":" + ConvMillisToTime(PlayerPrefs.GetFloat("tempo_" + txt_level)).ToString();
+				tempo = ConvSecToTime(PlayerPrefs.GetFloat("tempo_" + txt_level))+ ":" + ConvMillisToTime(PlayerPrefs.GetFloat("tempo_" + txt_level));
 				
 				GUI.color = new Color(	0.6f,	0.6f,	0.6f,0.8f);
 				GUI.DrawTexture(new Rect(thumb_rect.x +1, thumb_rect.y + 76, 106,14), tarja_preta);
@@ -452,7 +452,7 @@ string ConvMillisToTime(float tempo)
 		// Keeps the first two digits after the point, padded with zeros. For example, 125.4 gives
 		// "40" and 125.456 gives "45". The float is written in the invariant culture, so the
 		// separator is always '.'; a whole number gives "00".
-		millisec = (split[1].ToString()+"00").Substring(0,2);
+		millisec = (split[1]+"00").Substring(0,2);
 	}
 	else
 		millisec = "00";

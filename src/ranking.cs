@@ -156,7 +156,7 @@ public class ranking : MonoBehaviour {
 				
 				// The row is highlighted only when the stored id_ranking equals this row's id. A
 				// null id never matches.
-				if(PlayerPrefs.HasKey("id_ranking") && _linha_ranking[i].id!=null && PlayerPrefs.GetString("id_ranking")==_linha_ranking[i].id.ToString()) {
+				if(PlayerPrefs.HasKey("id_ranking") && _linha_ranking[i].id!=null && PlayerPrefs.GetString("id_ranking")==_linha_ranking[i].id) {
 					self=true;
 					GUI.color = new Color(1, 1, 0);
 				}
@@ -230,7 +230,7 @@ public class ranking : MonoBehaviour {
 		
 		string min_s="0"+min.ToString();
 		
-		string seg_s="0"+seg.ToString();
+		string seg_s="0"+seg;
 		
 		// Minutes wrap at 60, and both parts are kept to their last two digits. Example: 125.7s
 		// gives "02:05".
@@ -246,7 +246,7 @@ public class ranking : MonoBehaviour {
 		{
 			// This returns the first two digits after the '.', padded with zeros. Example: 12.3
 			// gives "30", and 12 gives "00".
-			tempo_show=(tempo_cat[1].ToString()+"00").Substring(0,2);
+			tempo_show=(tempo_cat[1]+"00").Substring(0,2);
 		} else {
 			tempo_show="00";
 		}
