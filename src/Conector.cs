@@ -55,24 +55,24 @@ public class Conector : MonoBehaviour {
 		if (!gameObject.GetComponent(typeof(ConectorBezier))) 
 			{
 
-			bool x_more = false;
-			bool z_less = false;
-			bool x_less = false;
-			bool z_more = false;
+			bool seta_cima = false;
+			bool seta_esquerda = false;
+			bool seta_direita = false;
+			bool seta_baixo = false;
 
 			// Keys map onto links rotated from their names: up uses left, right uses up, down uses
 			// right and left uses down.
 			if (Input.GetKeyDown ("up"))
-				x_more = true;
+				seta_cima = true;
 
 			if (Input.GetKeyDown ("left"))
-					z_less = true;
+					seta_esquerda = true;
 
 			if (Input.GetKeyDown ("right"))
-					x_less = true;
+					seta_direita = true;
 
 			if (Input.GetKeyDown ("down"))
-					z_more = true;
+					seta_baixo = true;
 
 
 			// Any non-mouse key press recalculates every node twice. A node's link reads its
@@ -95,7 +95,7 @@ public class Conector : MonoBehaviour {
 
 		// Each direction is checked on its own, so several arrows in one frame start several moves
 		// and the last one sets Destino.
-		if (x_less && up != null && up_ativo) 
+		if (seta_direita && up != null && up_ativo) 
 				{
 
 					GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
@@ -109,7 +109,7 @@ public class Conector : MonoBehaviour {
 					((GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Player))) as Player).Destino = up;
 				}
 
-				if (z_more && right != null && right_ativo) 
+				if (seta_baixo && right != null && right_ativo) 
 				{
 
 					GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
@@ -122,7 +122,7 @@ public class Conector : MonoBehaviour {
 				}
 
 
-				if (z_less && down != null && down_ativo) 
+				if (seta_esquerda && down != null && down_ativo) 
 				{
 
 					GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);
@@ -135,7 +135,7 @@ public class Conector : MonoBehaviour {
 				}
 
 
-		if (x_more && left != null && left_ativo) 
+		if (seta_cima && left != null && left_ativo) 
 				{
 
 					GameObject.FindGameObjectWithTag("Player").audio.PlayOneShot(sound_move, 0.05f);

@@ -28,9 +28,9 @@ public class ConectorBezier : MonoBehaviour
     {
      
         //esconde o cubo do waypoint
-        MeshRenderer bat;
-        bat = GetComponent(typeof(MeshRenderer)) as MeshRenderer;
-        bat.enabled = false;
+        MeshRenderer malha_renderer;
+        malha_renderer = GetComponent(typeof(MeshRenderer)) as MeshRenderer;
+        malha_renderer.enabled = false;
 
         //atribui o caminho global
         qtd_waypoints = (transform.parent.GetComponent(typeof(PathAnimation)) as PathAnimation).path.Length;

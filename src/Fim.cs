@@ -287,20 +287,20 @@ public class Fim : MonoBehaviour
     string ConvSecToTime(float segundos)
     {
         int valor;
-        int min;
+        int min_t;
 
         //calcula segundos
         valor = Mathf.FloorToInt(segundos % 60);
 
         //calcula minutos
-        min = Mathf.FloorToInt(segundos / 60);
-        int hr = Mathf.FloorToInt(min % 60);
+        min_t = Mathf.FloorToInt(segundos / 60);
+        int min = Mathf.FloorToInt(min_t % 60);
 
         // Pads with two zeros and then keeps the last two characters, so 5 becomes "05".
-        string h = ("00" + hr.ToString()).Substring(("00" + hr.ToString()).Length - 2, 2);
+        string m = ("00" + min.ToString()).Substring(("00" + min.ToString()).Length - 2, 2);
         string s = ("00" + valor.ToString()).Substring(("00" + valor.ToString()).Length - 2, 2);
 
-        return (h + ":" + s);
+        return (m + ":" + s);
     }
 
     string ConvMillisToTime(float tempo)

@@ -717,13 +717,13 @@ public class Jogo : MonoBehaviour {
 	void OnGUI () 
 	{
 		
-		Matrix4x4 svMat, rotMat;
+		Matrix4x4 svMat, resMat;
 	    int screenWidth = 640, screenHeight = 480;
 	    svMat = GUI.matrix;
 	    // All GUI coordinates in this class are laid out for a 640x480 screen and scaled to the
 	    // real one. Example: on 1280x960 every rect is drawn at twice its size and position.
-	    rotMat = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (1.0f*Screen.width/screenWidth,1.0f*Screen.height/screenHeight, 1));
-	    GUI.matrix = rotMat;
+	    resMat = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (1.0f*Screen.width/screenWidth,1.0f*Screen.height/screenHeight, 1));
+	    GUI.matrix = resMat;
 		
 		
 		//inicializa os styles 

@@ -12,14 +12,14 @@ public class orientaation : MonoBehaviour {
 	void OnDrawGizmos()
 	{
 		
-		var sensorDialPos = orienta.position;
-        var targetPos = transform.position;
+		var destino = orienta.position;
+        var origem = transform.position;
 			
 		// This runs on every gizmo redraw, even in the editor, and turns the object to face
 		// orienta. The ray runs from this object to orienta.
-		transform.LookAt(sensorDialPos);
+		transform.LookAt(destino);
 		
-		Gizmos.DrawRay (targetPos, (targetPos-sensorDialPos)*-1);
+		Gizmos.DrawRay (origem, (origem-destino)*-1);
    	}
 	
 	// Update is called once per frame

@@ -95,7 +95,7 @@ public class ranking : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		Matrix4x4 svMat, rotMat ;
+		Matrix4x4 svMat, resMat ;
 		float screenWidth = 640;
 		float screenHeight = 480;
 		
@@ -103,10 +103,10 @@ public class ranking : MonoBehaviour {
         svMat = GUI.matrix; 
         // This scales the 640x480 design layout to the real screen. Example: at 1280x960 every
         // rect is drawn at 2x.
-        rotMat = Matrix4x4.TRS(new Vector3(0,0,0),
+        resMat = Matrix4x4.TRS(new Vector3(0,0,0),
             Quaternion.identity, new Vector3((1f * Screen.width)/screenWidth , (1f *Screen.height)/screenHeight , 1));
 		
-		GUI.matrix = rotMat;
+		GUI.matrix = resMat;
 		
 
 		GUI.DrawTexture(new Rect(0,0,640,480),gui_bg1);
@@ -187,9 +187,9 @@ public class ranking : MonoBehaviour {
 			
 			// Length is 7 plus 0 to 3, so 7 to 10 characters, cycling the dots. Example: at
 			// Time.time 1, ceil(1.5) is 2, so 9 characters gives "Loading..".
-			string load_load="Loading...".Substring(0,(7+Mathf.CeilToInt(Time.time*1.5f)%4));
+			string msg="Loading...".Substring(0,(7+Mathf.CeilToInt(Time.time*1.5f)%4));
 			
-			GUI.Label(new Rect(250,270,250,40),load_load,font_aeromatics);
+			GUI.Label(new Rect(250,270,250,40),msg,font_aeromatics);
 		} else {
 			GUI.color = Color.black;
 			font_aeromatics.alignment = TextAnchor.UpperCenter;
