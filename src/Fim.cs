@@ -132,7 +132,7 @@ public class Fim : MonoBehaviour
 
 
 
-        GUI.DrawTexture(new Rect(0, 0, 640, 480), gui_bg1);
+        GUI.DrawTexture(new Rect(0, 0, width, height), gui_bg1);
         GUI.DrawTexture(new Rect(12, 40, 620, 400), gui_painel1);
         GUI.DrawTexture(new Rect(64, 60, 500, 140), gui_txt_fim);
 

@@ -738,7 +738,7 @@ public class Jogo : MonoBehaviour {
 		
 		if(!((Camera)GameObject.Find("Camera").GetComponent("Camera")).enabled) {	// bloqueada enquanto ainda não tiver aparecido de fato a cena...
 			GUI.color = Color.black;
-			GUI.DrawTexture(new Rect(0f,0f, 640f,60f), tarja_preta);
+			GUI.DrawTexture(new Rect(0f,0f, screenWidth,60f), tarja_preta);
 			
 			GUI.color = new Color(0.2f,0.2f,0.2f,0.6f);
 			
@@ -746,7 +746,7 @@ public class Jogo : MonoBehaviour {
 				
 				font_quadrangle.fontSize = 24;
 				
-				GUI.DrawTexture(new Rect(0f,224f,640f,32f), tarja_preta);
+				GUI.DrawTexture(new Rect(0f,224f,screenWidth,32f), tarja_preta);
 				GUI.color = new Color(1f,1f,1f,1f);
 				// Same 7-character cut of the scene name as the saved keys, so "cenario1" shows
 				// "Level 1".
@@ -757,7 +757,7 @@ public class Jogo : MonoBehaviour {
 					font_aeromatics.alignment = TextAnchor.MiddleCenter;
 					font_aeromatics.fontSize = 14;
 					
-					GUI.Label(new Rect(0,314,640,40),"Use ARROW KEYS to move the ball!",font_aeromatics);
+					GUI.Label(new Rect(0,314,screenWidth,40),"Use ARROW KEYS to move the ball!",font_aeromatics);
 					
 					
 				}
@@ -765,7 +765,7 @@ public class Jogo : MonoBehaviour {
 			
 			
 			GUI.color = Color.black;
-			GUI.DrawTexture(new Rect(0f,420f, 640f,60f), tarja_preta);
+			GUI.DrawTexture(new Rect(0f,420f, screenWidth,60f), tarja_preta);
 			
 		}
 		
@@ -954,19 +954,19 @@ public class Jogo : MonoBehaviour {
 			if(fim) {
 			
 			GUI.color = Color.black;
-			GUI.DrawTexture(new Rect(0f,0f, 640f,60f), tarja_preta);
+			GUI.DrawTexture(new Rect(0f,0f, screenWidth,60f), tarja_preta);
 			
 			GUI.color = new Color(0.2f,0.2f,0.2f,0.6f);
 			
 				
 				
-			GUI.DrawTexture(new Rect(0f,224f,640f,32f), tarja_preta);
+			GUI.DrawTexture(new Rect(0f,224f,screenWidth,32f), tarja_preta);
 			GUI.color = new Color(1f,1f,1f,.8f);
 			GUI.Label(new Rect(280,224,640,40),"FIM",font_quadrangle);
 
 			
 			GUI.color = Color.black;
-			GUI.DrawTexture(new Rect(0f,420f, 640f,60f), tarja_preta);
+			GUI.DrawTexture(new Rect(0f,420f, screenWidth,60f), tarja_preta);
 			
 		}
 		

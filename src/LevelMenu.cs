@@ -215,7 +215,7 @@ void OnGUI() {
 	GUI.matrix = resMat;
 	
 	GUI.DrawTexture (
-		new Rect (0, 0, 640, 480), // Screen position and size
+		new Rect (0, 0, nativeWidth, nativeHeight), // Screen position and size
 	gui_bg1 // Source texture
 	);
 	

@@ -109,7 +109,7 @@ public class ranking : MonoBehaviour {
 		GUI.matrix = resMat;
 		
 
-		GUI.DrawTexture(new Rect(0,0,640,480),gui_bg1);
+		GUI.DrawTexture(new Rect(0,0,screenWidth,screenHeight),gui_bg1);
 		GUI.DrawTexture(new Rect(12,50,620,391),gui_painel1);
 		font_aeromatics.fontSize = 14;
 		
